@@ -45,6 +45,7 @@ public class MainScrollViewController : MonoBehaviour
     public void SetView(int targetIndex)
     {
         print("TEST");
+        currentViewIndex_ = targetIndex;
         MoveScrollView(0.5f, viewNormalizedValueList[targetIndex]);
     }
 

@@ -19,7 +19,7 @@ public class TweenAttachPrefab : TweenBase
             // through setDelay.
             tween_ = LeanTween.delayedCall(this.gameObject, delay_, OnDelayCall);
 
-            SetBaseData(tween_, startAction, finishAction);
+            SetBaseData(tween_, startAction, (System.Action)OnDelayCall + finishAction);
         }
         else {
             // With no delay, no tween is created and the start and finish actions are never

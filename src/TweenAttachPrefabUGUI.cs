@@ -16,7 +16,7 @@ public class TweenAttachPrefabUGUI : TweenBase
         if (delay_ > 0.0f) {
             tween_ = LeanTween.delayedCall(this.gameObject, delay_, OnDelayCall);
 
-            SetBaseData(tween_, startAction, finishAction);
+            SetBaseData(tween_, startAction, (System.Action)OnDelayCall + finishAction);
         }
         else {
             OnDelayCall();

@@ -54,7 +54,7 @@ namespace AutoComposer
 
         private IEnumerator Start()
         {
-            yield return null;
+            yield return StartCoroutine(this.LoadManifest());
         }
 
         public string AssetbundleURL

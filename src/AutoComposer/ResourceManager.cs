@@ -63,8 +63,10 @@ namespace AutoComposer
             }
             else
             {
-                // On the Resources path finishAction is never called, so callers get no result.
-                yield return Resources.LoadAsync<T>(path.FullPath);
+                ResourceRequest request = Resources.LoadAsync<T>(path.FullPath);
+                yield return request;
+
+                finishAction(request.asset as T);
             }
         }
 
