@@ -49,7 +49,7 @@ public class BluetoothLEHardwareInterface
     {
         Action[] due = nextFrame.ToArray();
         nextFrame.Clear();
-        Array.ForEach(due, action => action());
+        Array.ForEach(due, EngineHost.Guard);
         foreach (Peripheral peripheral in InRange.Where(p => scanning && reported.Add(p)).ToList())
         {
             if (scanAdvertisingAction != null)

@@ -51,7 +51,9 @@ public class LTDescr
     internal bool Advance()
     {
         passed += ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-        if (passed < delay)
+        // The sum of frame steps may fall a hair short of the time.
+        float at = passed + 1e-4f;
+        if (at < delay)
         {
             return true;
         }
@@ -60,7 +62,7 @@ public class LTDescr
             begun = true;
             from = hasFrom ? from : read();
         }
-        float t = time > 0 ? Math.Min(1, (passed - delay) / time) : 1;
+        float t = time > 0 ? Math.Min(1, (at - delay) / time) : 1;
         Vector4 value = t < 1 ? Vector4.Lerp(from, to, curve != null ? curve.Evaluate(t) : t) : to;
         write(value);
         onUpdate?.Invoke(value.X);
@@ -83,11 +85,14 @@ public static class LeanTween
     {
         foreach (LTDescr tween in tweens.ToList())
         {
-            if (tweens.Contains(tween) && !tween.Advance())
+            EngineHost.Guard(() =>
             {
-                tweens.Remove(tween);
-                tween.onComplete?.Invoke();
-            }
+                if (tweens.Contains(tween) && !tween.Advance())
+                {
+                    tweens.Remove(tween);
+                    tween.onComplete?.Invoke();
+                }
+            });
         }
     }
 

@@ -121,6 +121,19 @@ namespace UnityEngine
             Cleared?.Invoke();
         }
 
+        // An exception in the app's code is logged and the frame goes on, as in Unity.
+        internal static void Guard(Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+        }
+
         static List<MonoBehaviour> Active() => behaviours.Where(b => !b.destroyed && b.gameObject.activeInHierarchy).ToList();
 
         // Lifecycle methods are found by name, whatever their access, in the class or its bases.
