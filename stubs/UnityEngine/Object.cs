@@ -171,11 +171,7 @@ namespace UnityEngine
             set => localRotation = Quaternion.Euler(value);
         }
 
-        public Transform parent
-        {
-            get => parentTransform;
-            set => SetParent(value);
-        }
+        public Transform parent => parentTransform;
 
         // The world position stays, as with Unity's default.
         public void SetParent(Transform newParent)
