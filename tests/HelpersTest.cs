@@ -19,16 +19,12 @@ public class HelpersTest : SceneTest
     [Fact]
     public void AddChildGivesAUiChildThePrefabsLayoutAndAPlainChildItsFlags()
     {
-        var holder = new GameObject("holder");
-        holder.SetActive(false);
-        var uiPrefab = new GameObject("panel", typeof(RectTransform));
-        uiPrefab.transform.SetParent(holder.transform);
+        GameObject uiPrefab = Prefab("panel", typeof(RectTransform));
         var layout = (RectTransform)uiPrefab.transform;
         layout.anchoredPosition = new Vector2(5, 6);
         layout.sizeDelta = new Vector2(300, 200);
         layout.pivot = new Vector2(0, 1);
-        var plainPrefab = new GameObject("cube");
-        plainPrefab.transform.SetParent(holder.transform);
+        GameObject plainPrefab = Prefab("cube");
         plainPrefab.transform.localPosition = new Vector3(1, 2, 3);
         plainPrefab.transform.localScale = new Vector3(2, 2, 2);
         var parent = new GameObject("parent", typeof(RectTransform)) { layer = 5 };

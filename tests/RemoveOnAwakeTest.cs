@@ -12,10 +12,7 @@ public class RemoveOnAwakeTest : SceneTest
     [Fact]
     public void DestroysItsObjectInAwakeBeforeAnyStart()
     {
-        var holder = new GameObject("holder");
-        holder.SetActive(false);
-        var prefab = new GameObject("prefab");
-        prefab.transform.SetParent(holder.transform);
+        GameObject prefab = Prefab("prefab");
         prefab.AddComponent<RemoveOnAwake>();
         prefab.AddComponent<Counter>();
         Counter.starts = 0;

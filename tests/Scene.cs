@@ -29,5 +29,15 @@ public abstract class SceneTest : IDisposable
         }
     }
 
+    // A prefab as a host keeps one: under an inactive holder, so it gets no Awake or Start.
+    protected static GameObject Prefab(string name, params Type[] types)
+    {
+        var holder = new GameObject("holder");
+        holder.SetActive(false);
+        var prefab = new GameObject(name, types);
+        prefab.transform.SetParent(holder.transform);
+        return prefab;
+    }
+
     public void Dispose() => Console.SetOut(console);
 }

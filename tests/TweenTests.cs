@@ -125,12 +125,8 @@ public class TweenTests : SceneTest
     [Fact]
     public void AttachPrefabSpawnsUnderParentAtOnceOrUnderTargetAfterTheDelay()
     {
-        var holder = new GameObject("holder");
-        holder.SetActive(false);
-        var prefab = new GameObject("prefab");
-        prefab.transform.SetParent(holder.transform);
-        var uiPrefab = new GameObject("uiPrefab", typeof(RectTransform));
-        uiPrefab.transform.SetParent(holder.transform);
+        GameObject prefab = Prefab("prefab");
+        GameObject uiPrefab = Prefab("uiPrefab", typeof(RectTransform));
         var parent = new GameObject("parent");
         parent.transform.position = new Vector3(10, 0, 0);
         var target = new GameObject("target", typeof(RectTransform));
