@@ -22,8 +22,8 @@ public class DontDestroyOnLoad : MonoBehaviour
 		if (PlayerPrefs.GetInt("ControllerManager") == 2)
 		{
             // Both objects must exist under these exact names when this runs.
-            Manage01 = GameObject.Find("Manager");
-            BluetoothGD = GameObject.Find("BlueTooth_GD");
+            Manage01 = FindByName("Manager");
+            BluetoothGD = FindByName("BlueTooth_GD");
             Manage01.SetActive(true);
             BluetoothGD.SetActive(true);
 
@@ -35,8 +35,8 @@ public class DontDestroyOnLoad : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("ControllerManager") == 2)
         {
-            Manage01 = GameObject.Find("Manager");
-            BluetoothGD = GameObject.Find("BlueTooth_GD");
+            Manage01 = FindByName("Manager");
+            BluetoothGD = FindByName("BlueTooth_GD");
 
             Manage01.SetActive(true);
             BluetoothGD.SetActive(true);
@@ -49,11 +49,17 @@ public class DontDestroyOnLoad : MonoBehaviour
         }
     }
 
+    // GameObject.Find sees active objects only, and these objects are switched on from inactive.
+    private static GameObject FindByName(string name)
+    {
+        return System.Array.Find(Resources.FindObjectsOfTypeAll<GameObject>(), o => o.name == name);
+    }
+
     public void CloseButton()
     {
         // The persistent objects are removed first so they do not carry over into Home.
-        Destroy(GameObject.Find("BlueTooth_GD"));
-        Destroy(GameObject.Find("Manager"));
+        Destroy(FindByName("BlueTooth_GD"));
+        Destroy(FindByName("Manager"));
         SceneManager.LoadScene("Home");
     }
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Generic lazily found or created single instance of a MonoBehaviour type; the lookup runs under a
-/// lock and is skipped once any instance has been destroyed.
+/// lock and is skipped once the application quits.
 /// </summary>
 public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 {
@@ -14,7 +14,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
   {
     get
     {
-      // Once set by OnDestroy this stays true, so every later access returns null instead of
+      // Once set at quit this stays true, so every later access returns null instead of
       // creating a new object.
       if (applicationIsQuitting) {
         return default(T);
@@ -50,9 +50,9 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
   }
 
   // When ended application
-  public void OnDestroy()
+  public void OnApplicationQuit()
   {
-      // Any instance being destroyed sets this flag, not only the one held in instance_.
+      // Set at quit only, so an instance destroyed on a scene load is found or made again.
       applicationIsQuitting = true;
   }
 }

@@ -59,13 +59,16 @@ public class TweenActiveControl : TweenBase
             }
         }
         else {
-            // With no delay, the duration alone times the revert. A duration of 0 means nothing is
-            // ever reverted.
+            // With no delay, the duration alone times the revert and the caller's finish. A duration
+            // of 0 means nothing is ever reverted, and the caller's finish comes at once.
             if (duration_ > 0.0f) {
-                tween_ = LeanTween.delayedCall(this.gameObject, duration_, OnFinishTween);
+                tween_ = LeanTween.delayedCall(this.gameObject, duration_, (System.Action)OnFinishTween + finishAction);
                 // The revert timer follows real time, so pausing via timeScale does not hold it
                 // back.
                 tween_.setIgnoreTimeScale(true);
+            }
+            else if (finishAction != null) {
+                finishAction();
             }
 
             OnDelayCall();

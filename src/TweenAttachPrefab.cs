@@ -15,16 +15,19 @@ public class TweenAttachPrefab : TweenBase
     public override void OnStart(System.Action startAction = null, System.Action finishAction = null)
     {
         if (delay_ > 0.0f) {
-            // The spawn only happens when the delayed call fires; SetBaseData adds delay_ again
-            // through setDelay.
-            tween_ = LeanTween.delayedCall(this.gameObject, delay_, OnDelayCall);
+            // The spawn only happens when the delayed call fires; SetBaseData's setDelay gives it
+            // delay_, so the call itself takes no time.
+            tween_ = LeanTween.delayedCall(this.gameObject, 0.0f, OnDelayCall);
 
             SetBaseData(tween_, startAction, (System.Action)OnDelayCall + finishAction);
         }
         else {
-            // With no delay, no tween is created and the start and finish actions are never
-            // called.
+            // With no delay, no tween is created; the start action is never called, the finish
+            // action at once.
             OnDelayCall();
+            if (finishAction != null) {
+                finishAction();
+            }
         }
     }
 
@@ -38,7 +41,7 @@ public class TweenAttachPrefab : TweenBase
             else {
                 parent = targetTransform_;
             }
-            GameObject go = Util.AddChild(parent.gameObject, prefab_);
+            GameObject go = Util.AddChild(parent == null ? null : parent.gameObject, prefab_);
 
             if (go != null) {
                 Transform tr = go.GetComponent<Transform>();

@@ -14,12 +14,16 @@ public class TweenAttachPrefabUGUI : TweenBase
     public override void OnStart(System.Action startAction = null, System.Action finishAction = null)
     {
         if (delay_ > 0.0f) {
-            tween_ = LeanTween.delayedCall(this.gameObject, delay_, OnDelayCall);
+            // SetBaseData's setDelay gives the call delay_, so the call itself takes no time.
+            tween_ = LeanTween.delayedCall(this.gameObject, 0.0f, OnDelayCall);
 
             SetBaseData(tween_, startAction, (System.Action)OnDelayCall + finishAction);
         }
         else {
             OnDelayCall();
+            if (finishAction != null) {
+                finishAction();
+            }
         }
     }
 
@@ -34,7 +38,7 @@ public class TweenAttachPrefabUGUI : TweenBase
             else {
                 parent = targetTransform_;
             }
-            GameObject go = Util.AddChild(parent.gameObject, prefab_);
+            GameObject go = Util.AddChild(parent == null ? null : parent.gameObject, prefab_);
 
             if (go != null) {
                 RectTransform tr = go.GetComponent<RectTransform>();                

@@ -237,7 +237,7 @@ public class TweenGroupController : MonoBehaviour
   /// <param name="startIndex">Start index</param>
   public void OnStart(int startIndex)
   {
-    if (tweenGroupList_.Count <= startIndex) {
+    if (tweenGroupList_.Count <= startIndex || startIndex < 0) {
       Debug.Log("out of index group : " + startIndex);
       return;
     }

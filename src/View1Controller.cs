@@ -34,7 +34,7 @@ public class View1Controller : BaseViewController {
         // The Bluetooth layer is started as central only, not peripheral, before the scan view
         // opens; its callbacks are empty.
         Initialize();
-        Singleton<UIManager>.Instance.SetView(AutoComposer.SceneType.view2, null);
+        Singleton<AutoComposer.SceneManager>.Instance.SetView(AutoComposer.SceneType.view2, null);
 
     }
     void Start()

@@ -103,13 +103,14 @@ public class View3Controller : BaseViewController {
         NameText = (string)param["nameText"];
         AddText = (string)param["addText"];
 
-        // Listeners are added on every UpdateData call and never removed, so each re-entry adds
-        // one more send per slider change.
+        // The listeners of an earlier entry are removed first, so each slider change sends once.
+        slider1.onValueChanged.RemoveAllListeners();
         slider1.onValueChanged.AddListener((float data) =>
         {
             ValueChangeCheck1();
         });
 
+        slider2.onValueChanged.RemoveAllListeners();
         slider2.onValueChanged.AddListener((float data) =>
         {
             ValueChangeCheck2();
@@ -415,8 +416,8 @@ public class View3Controller : BaseViewController {
         BluetoothLEHardwareInterface.DisconnectPeripheral(Address.text, action);
     }
     /// <summary>
-    /// _connecting blocks repeated connect attempts until the connection callback sets Connected,
-    /// which clears it.
+    /// _connecting blocks repeated connect attempts until the connection callback sets Connected
+    /// or the disconnect callback comes; both clear it.
     /// </summary>
     public void OnConnect()
     {
@@ -459,6 +460,7 @@ public class View3Controller : BaseViewController {
                     _writeCharacteristicUUID = characteristicUUID;
                 }, (disconnectAddress) =>
                 {
+                    _connecting = false;
                     Connected = false;
                 });
                 _connecting = true;

@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using AutoComposer;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -54,6 +55,7 @@ public class AppTest : SceneTest
         Assert.Contains("TEXT : s112\nTEXT1 : 115\nTEXT2 : 49\nTEXT3 : 49\nTEXT4 : 50\n", Output);
         // 0.5 * 320 / 2.54 = 62.99, cut to 62.
         Assert.Equal(62, EventSystem.current.pixelDragThreshold);
+        Assert.Null(Live<UIControl>().LoadView(SceneType.export));
     }
 
     [Fact]
@@ -97,6 +99,9 @@ public class AppTest : SceneTest
         Assert.False(view.Lodingpage.activeSelf);
         Assert.True(Device(1).Connected);
         Assert.Equal(1f, Scroll);
+        // The open view is not entered again.
+        Run("tap BluetoothScript#2 OnButton");
+        Assert.Equal(("Disconnect", true), (button.text, Device(1).Connected));
     }
 
     [Fact]
@@ -157,6 +162,14 @@ public class AppTest : SceneTest
         Assert.Equal("oe", Written(0));
         Run("tap View3Controller OnConnect");
         Assert.Equal(("Disconnect", true), (button.text, Device(0).Connected));
+        // A connect that fails ends the attempt: the device is out of range, then back.
+        BluetoothLEHardwareInterface.Peripheral robot = Device(0);
+        Run("tap View3Controller OnConnect");
+        BluetoothLEHardwareInterface.InRange.Remove(robot);
+        Run("tap View3Controller OnConnect");
+        BluetoothLEHardwareInterface.InRange.Add(robot);
+        Run("tap View3Controller OnConnect");
+        Assert.Equal(("Disconnect", true), (button.text, robot.Connected));
     }
 
     [Fact]
@@ -172,6 +185,9 @@ public class AppTest : SceneTest
         Assert.Equal(2, Regex.Matches(Output, "Scan started").Count);
         Assert.True(oldItem == null);
         Assert.Equal(2, list.childCount);
+        // Entered again, the control view sends once for each slider step.
+        Run("tap BluetoothScript OnButton", "wait 1", "tap View3Controller OnUpButton 0");
+        Assert.Equal("BoAeoeB", Written(0));
     }
 
     [Fact]

@@ -43,10 +43,12 @@ public class BundleTest : SceneTest
         Assert.Contains("Manifest loaded successfully", Output);
 
         Assert.False(manager.LoadBundle("a"));
+        Assert.False(manager.LoadBundle("a"));
         manager.LoadBundle("b");
         Frames(1);
         Assert.True(manager.LoadBundle("a"));
         Assert.NotNull(manager["a"]);
+        Assert.DoesNotContain("Exception", Output);
 
         Assert.True(manager.UnloadAssetBundle("a"));
         Assert.False(manager.UnloadAssetBundle("a"));

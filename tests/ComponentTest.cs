@@ -52,17 +52,22 @@ public class ComponentTest : SceneTest
         var kept = new GameObject("kept").AddComponent<DontDestroyOnLoad>();
         Assert.True(EngineHost.SurvivesSceneLoad(kept.gameObject));
 
-        // The scene holds both active, so Find sees them.
+        // The scene holds both inactive: Awake and StartView switch them on.
         PlayerPrefs.SetInt("ControllerManager", 2);
         var manager = new GameObject("Manager");
         var bluetooth = new GameObject("BlueTooth_GD");
+        manager.SetActive(false);
+        bluetooth.SetActive(false);
         var view = new GameObject("view").AddComponent<DontDestroyOnLoad>();
+        Assert.True(manager.activeSelf && bluetooth.activeSelf);
+        manager.SetActive(false);
         view.StartView();
         Frames(1);
         Assert.False(EngineHost.SurvivesSceneLoad(view.gameObject));
         Assert.True(manager.activeSelf && bluetooth.activeSelf);
         Assert.DoesNotContain("Exception", Output);
 
+        bluetooth.SetActive(false);
         view.CloseButton();
         Frames(1);
         Assert.True(manager == null && bluetooth == null);

@@ -66,6 +66,11 @@ public class HelpersTest : SceneTest
 
         Object.Destroy(made.gameObject);
         Frames(1);
+        Made again = Singleton<Made>.Instance;
+        Assert.False(again == null);
+        Assert.NotSame(made, again);
+        // As the engine does when the application quits.
+        again.OnApplicationQuit();
         Assert.Null(Singleton<Made>.Instance);
     }
 }

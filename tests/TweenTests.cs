@@ -139,14 +139,18 @@ public class TweenTests : SceneTest
         ui.targetTransform_ = (RectTransform)target.transform;
         ui.to_ = new Vector3(4, 5, 6);
         ui.delay_ = 0.3f;
+        var late = Add<TweenAttachPrefab>(null);
+        late.prefab_ = prefab;
+        late.targetTransform_ = target.transform;
+        late.delay_ = 0.3f;
         int finished = 0;
         ui.finishEvent_ = On(() => finished++);
 
         Frames(1);
         Assert.Equal(new Vector3(1, 2, 3), parent.transform.GetChild(1).position);
         Assert.Equal(0, target.transform.childCount);
-        Frames(20);
-        Assert.Equal(("uiPrefab", 1), (target.transform.GetChild(0).name, target.transform.childCount));
+        Frames(10);
+        Assert.Equal(("uiPrefab", "prefab", 2), (target.transform.GetChild(0).name, target.transform.GetChild(1).name, target.transform.childCount));
         Assert.Equal(new Vector2(4, 5), ((RectTransform)target.transform.GetChild(0)).anchoredPosition);
         Assert.Equal(1, finished);
     }
@@ -180,6 +184,11 @@ public class TweenTests : SceneTest
         Move(first, 0.5f);
         Move(first, 1);
         Move(second, 1);
+        // Attach tweens with no delay and an active control finish too.
+        Add<TweenAttachPrefab>(second.transform);
+        Add<TweenAttachPrefabUGUI>(second.transform);
+        var control = Add<TweenActiveControl>(second.transform);
+        control.activeList_ = control.deactiveList_ = new List<ActiveToggleElement>();
         first.transform.position = second.transform.position = new Vector3(5, 0, 0);
         var controller = root.AddComponent<TweenGroupController>();
         int finished = 0;

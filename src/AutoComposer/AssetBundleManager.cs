@@ -162,9 +162,12 @@ namespace AutoComposer
                     yield break;
                 }
 
-                // Two coroutines that load the same name at once both pass the earlier check, and
-                // the second Add throws on the duplicate key.
-                assetBundleContainer_.Add(bundleName, www.assetBundle);
+                // Two coroutines that load the same name at once both pass the earlier check, so
+                // the second one finds the bundle already added.
+                if (this.IsBundleLoaded(bundleName) == false)
+                {
+                    assetBundleContainer_.Add(bundleName, www.assetBundle);
+                }
             }
 
             Debug.Log("Finished loading " + bundleName);

@@ -18,6 +18,7 @@ namespace AutoComposer
                     curViewControl_.OnExitView();
                 }
 
+                curSceneType_ = sceneType;
                 curViewControl_ = Singleton<UIManager>.Instance.SetView(sceneType, inputParam);
             }
         }

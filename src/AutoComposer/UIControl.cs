@@ -79,6 +79,8 @@ namespace AutoComposer
 					parentObject = view3Connection;
 					path = new FilePath(FilePathDefinition.PREFAB_VIEW_UI, "PanelContoller");
 					break;
+				default:
+					return null;
 			}
 
 			// 親オブジェクトにロードしたオブジェクトを追加する

@@ -100,7 +100,9 @@ public class BluetoothLEHardwareInterface
         Peripheral peripheral = Find(name);
         if (peripheral == null)
         {
+            // A connect that fails ends in the disconnect callback.
             Log("No peripheral " + name);
+            Later(() => disconnectAction?.Invoke(name));
             return;
         }
         Later(() =>

@@ -76,6 +76,9 @@ namespace UnityEngine
             EngineHost.Resources.TryGetValue(path, out Object asset) ? asset as T : null;
 
         public static ResourceRequest LoadAsync<T>(string path) where T : Object => new ResourceRequest { asset = Load<T>(path) };
+
+        // The scene's objects, inactive ones too.
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object => EngineHost.objects.OfType<T>().ToArray();
     }
 
     // Holds named assets; after Unload it gives none until it is loaded again.
