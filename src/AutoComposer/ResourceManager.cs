@@ -72,10 +72,10 @@ namespace AutoComposer
 
         public T[] LoadAtlas<T>(FilePath path) where T : UnityEngine.Object
         {
-            var asstBundle = Singleton<AssetBundleManager>.Instance[path.path_];
-            if(asstBundle != null)
+            var assetBundle = Singleton<AssetBundleManager>.Instance[path.path_];
+            if(assetBundle != null)
             {
-                return asstBundle.LoadAllAssets<T>();
+                return assetBundle.LoadAllAssets<T>();
             }
 
             // Returns null when the bundle is not loaded; there is no Resources fallback.

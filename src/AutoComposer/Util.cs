@@ -26,7 +26,7 @@ namespace AutoComposer
 		public static GameObject AddChild(GameObject parent, GameObject prefab, 
 			bool isZeroPosition, bool isLayerInheritance,bool isZeroRotation, bool isOneScale)
 		{
-			var go = UnityEngine.Object.Instantiate(prefab) as GameObject;
+			var go = UnityEngine.Object.Instantiate(prefab);
 			// A null parent leaves the instance unparented at the root.
 			if (go != null && parent != null)
 			{
@@ -34,19 +34,18 @@ namespace AutoComposer
 				// instead.
 				if (go.transform.GetType() == typeof(RectTransform))
 				{
-					// These layout values come from the prefab, not from the parent.
-					var parentRectTransform = prefab.transform as RectTransform;
+					var prefabRectTransform = prefab.transform as RectTransform;
 					var goRectTransform = go.transform as RectTransform;
 
 					goRectTransform.SetParent(parent.transform);
 					goRectTransform.localPosition = Vector3.zero;
-					goRectTransform.anchoredPosition = parentRectTransform.anchoredPosition;
-					goRectTransform.anchorMax = parentRectTransform.anchorMax;
-					goRectTransform.anchorMin = parentRectTransform.anchorMin;
-					goRectTransform.localRotation = parentRectTransform.localRotation;
-					goRectTransform.localScale = parentRectTransform.localScale;
-					goRectTransform.pivot = parentRectTransform.pivot;
-					goRectTransform.sizeDelta = parentRectTransform.sizeDelta;
+					goRectTransform.anchoredPosition = prefabRectTransform.anchoredPosition;
+					goRectTransform.anchorMax = prefabRectTransform.anchorMax;
+					goRectTransform.anchorMin = prefabRectTransform.anchorMin;
+					goRectTransform.localRotation = prefabRectTransform.localRotation;
+					goRectTransform.localScale = prefabRectTransform.localScale;
+					goRectTransform.pivot = prefabRectTransform.pivot;
+					goRectTransform.sizeDelta = prefabRectTransform.sizeDelta;
 				}
 				else
 				{
