@@ -44,7 +44,7 @@ public class TweenShakeUGUI : TweenBase
       float time = 0.0f;
       // Count 4 with duration 1 gives 0.25 s per move; counts below 1 count as 1.
       float movingTime = duration_ / (durationPerShakingCount_ < 1 ? 1.0f : durationPerShakingCount_);
-      Vector3 originalPosition = (Vector3)rt.anchoredPosition;
+      Vector3 originalPosition = rt.anchoredPosition;
       Vector3 targetPos = Vector3.zero;
 
       tween_ = LeanTween.value(rt.gameObject, 0f, 1f, duration_)

@@ -27,7 +27,7 @@ public class UIManager : Singleton<UIManager>
         if (rootObject != null) {
             // Only reached when "UIRoot" exists; without it uiControl_ stays as serialized and
             // SetView may fail on a null reference.
-            uiControl_ = GameObject.Find("UIRoot").GetComponent<UIControl>();
+            uiControl_ = rootObject.GetComponent<UIControl>();
             if (null == uiControl_) {
                 Debug.LogError("Found not UIRoot");
             }

@@ -39,10 +39,7 @@ public class View1Controller : BaseViewController {
     }
     void Start()
     {
-        string s1 = Convert.ToString(12);
-        string num =s1;
-        string text = "s1";
-        setTextNum(num,text);
+        setTextNum(Convert.ToString(12), "s1");
 
     }
 
@@ -54,11 +51,11 @@ public class View1Controller : BaseViewController {
 
         // Only works for strings of at least four UTF-8 bytes; anything shorter throws on the
         // index reads.
-        byte[] Ts = Encoding.UTF8.GetBytes(TextNum);
-        Debug.Log("TEXT1 : " + Ts[0]);
-        Debug.Log("TEXT2 : " + Ts[1]);
-        Debug.Log("TEXT3 : " + Ts[2]);
-        Debug.Log("TEXT4 : " + Ts[3]);
+        byte[] bytes = Encoding.UTF8.GetBytes(TextNum);
+        Debug.Log("TEXT1 : " + bytes[0]);
+        Debug.Log("TEXT2 : " + bytes[1]);
+        Debug.Log("TEXT3 : " + bytes[2]);
+        Debug.Log("TEXT4 : " + bytes[3]);
     }
 
     public void GoARPlay()

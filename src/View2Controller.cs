@@ -109,8 +109,7 @@ public class View2Controller : BaseViewController {
         // loop runs.
         for (int i = 0; i < PanelScrollContents.childCount; i++)
         {
-            GameObject destroy = PanelScrollContents.GetChild(i).gameObject;
-            Destroy(destroy);
+            Destroy(PanelScrollContents.GetChild(i).gameObject);
         }
     }
 
@@ -124,7 +123,7 @@ public class View2Controller : BaseViewController {
         // The fixed scale of 1 is set after parenting, because SetParent keeps the world scale and
         // can change the local scale.
         blt.transform.SetParent(PanelScrollContents);
-        blt.transform.localScale = new Vector3(1f, 1f, 1f);
+        blt.transform.localScale = Vector3.one;
     }
 
     protected string BytesToString(byte[] bytes)

@@ -406,8 +406,7 @@ public class View3Controller : BaseViewController {
     public void setTextNum(string value)
     {
         // Each command is one ASCII character, so one UTF-8 byte is written.
-        byte[] Ts = Encoding.UTF8.GetBytes(value);
-        SendBytes(Ts);
+        SendBytes(Encoding.UTF8.GetBytes(value));
     }
     
     private void disconnect(System.Action<string> action)
