@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 1-12 through the scene that example/Host builds, driven by its commands.
+/// The app through the scene that example/Host builds, driven by its commands.
 /// </summary>
 public class AppTest : SceneTest
 {
